@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CallSound : MonoBehaviour {
+	
+	void Start () {
+		// Plays the sound once, when the object first becomes active.
+		GameAudioListener.PlaySound("explode1");
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour {
+
+	public float shakeAmount;
+	public float Shake;
+	public Camera thisCam;
+	
+	void FixedUpdate () {
+		// Each physics step adds a random 0 to shakeAmount degrees to a base field of view of 70.
+		if(Shake > 0)
+			thisCam.fieldOfView = 70 + Random.Range(0,shakeAmount);
+		else{
+			Shake = 0;
+		}
+	}
+}

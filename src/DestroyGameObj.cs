@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyGameObj : MonoBehaviour {
+	
+	public GameObject GOtoDestroy;
+	
+	void CallDestroy () {
+		// Meant to be called by name, for example through SendMessage or an animation event.
+		Destroy(GOtoDestroy);
+	}
+}
