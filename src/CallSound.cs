@@ -4,6 +4,6 @@ public class CallSound : MonoBehaviour {
 	
 	void Start () {
 		// Plays the sound once, when the object first becomes active.
-		GameAudioListener.PlaySound("explode1");
+		GameData.instance.PlaySound("explode1");
 	}
 }

@@ -304,6 +304,7 @@ public class Player : MonoBehaviour {
 		isDead = true;
 	}
 	void AddPoints(int a, int b){
+		GameData.instance.Player1ppt += a * (b + 1);
 	}
 	void ParaquedasJoint(){
 		// Children 1 to 7 of parachuteScale are stored; child 0 is skipped and at least 8 children
@@ -355,6 +356,7 @@ public class Player : MonoBehaviour {
     }
 
 	void finishedP() {
+		finished = true;
 	}
 		
 }

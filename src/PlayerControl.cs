@@ -891,7 +891,8 @@ public class PlayerControl : MonoBehaviour {
         RaycastHit locator;        
         if (Physics.Raycast(transform.position, -transform.up, out locator, 100))
             transform.position = new Vector3(locator.point.x, locator.point.y + 1f, locator.point.z);
-        getGameData.Player1ppt = setHP;
+        if (MultiPlayer == 1) getGameData.Player2ppt = setHP;
+        else getGameData.Player1ppt = setHP;
         objectiveOk.SendMessage("SendPointsSingle", setHP, SendMessageOptions.DontRequireReceiver);
         GameData.instance.currentUser.score = setHP;
         landed = true;
