@@ -67,7 +67,6 @@ public class GameData : MonoBehaviour
 
     public void SaveUserData()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(SavePath, JsonUtility.ToJson(currentUser));
     }
 

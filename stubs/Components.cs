@@ -127,11 +127,10 @@ namespace UnityEngine
     {
         [NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public bool isPlaying { get; private set; }
-        public string playing { get; private set; }
 
         public AnimationState this[string name] => states.TryGetValue(name, out AnimationState s) ? s : states[name] = new AnimationState();
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) { playing = animation; return Play(); }
+        public bool Play(string animation) => Play();
     }
 
     public static class GUI

@@ -26,7 +26,8 @@ namespace UnityEngine
         // A GameObject kept out of the scene (no callbacks), to instantiate.
         public static GameObject Prefab(string name) => new GameObject(name) { prefab = true };
 
-        // Empties the scene, persistent objects too, and resets Time, Input and Screen.
+        // Empties the scene, persistent objects too, and resets Time, Input, Screen and the
+        // service stand-ins.
         public static void Reset(string level = "")
         {
             foreach (GameObject g in objects.ToList()) g.MarkDestroyed();
@@ -44,6 +45,7 @@ namespace UnityEngine
             Screen.height = 720;
             GUI.matrix = Matrix4x4.identity;
             UnityEngine.Advertisements.Advertisement.Reset();
+            UnityEngine.Apple.ReplayKit.ReplayKit.Reset();
         }
 
         public static void Step(int frames = 1)
@@ -291,7 +293,12 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName = "";
-        public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "glider");
+        static string dataPath = Path.Combine(Path.GetTempPath(), "glider");
+        public static string persistentDataPath
+        {
+            get { Directory.CreateDirectory(dataPath); return dataPath; }
+            set => dataPath = value;
+        }
         public static bool isMobilePlatform => false;
 
         // At the end of the frame every object not kept by DontDestroyOnLoad goes; scenes are not

@@ -10,8 +10,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112
     }
 
     public class Collider : Component
@@ -46,7 +45,7 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
+        public Collider otherCollider;
     }
 
     public class Collision
@@ -125,14 +124,14 @@ namespace UnityEngine
             normal[axis] = side;
             for (int i = 0; i < 3; i++) point[i] = Mathf.Clamp(ba.center[i], bb.min[i], bb.max[i]);
             point[axis] = bb.center[axis] + side * bb.size[axis] / 2;
-            a.gameObject.Deliver("OnCollisionEnter", Hit(a, b, point, normal));
-            b.gameObject.Deliver("OnCollisionEnter", Hit(b, a, point, -normal));
+            a.gameObject.Deliver("OnCollisionEnter", Hit(b, point, normal));
+            b.gameObject.Deliver("OnCollisionEnter", Hit(a, point, -normal));
         }
 
-        static Collision Hit(Collider self, Collider other, Vector3 point, Vector3 normal) => new Collision
+        static Collision Hit(Collider other, Vector3 point, Vector3 normal) => new Collision
         {
             collider = other,
-            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
+            contacts = new[] { new ContactPoint { point = point, normal = normal, otherCollider = other } }
         };
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity);

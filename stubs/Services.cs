@@ -19,6 +19,8 @@ namespace UnityEngine.Apple.ReplayKit
         }
 
         public static bool Preview() => recordingAvailable;
+
+        internal static void Reset() => isRecording = recordingAvailable = false;
     }
 }
 
