@@ -74,12 +74,9 @@ namespace UnityEngine
             }
             MouseEvents();
             Call("Update");
-            Resume(r => r.frame < frame && (!(r.wait is YieldInstruction) || r.wait is WaitForSeconds w && Time.time >= r.due));
+            Resume(r => r.frame < frame && (!(r.wait is YieldInstruction) || r.wait is WaitForSeconds && Time.time >= r.due));
             Call("LateUpdate");
-            foreach (GameObject g in objects.ToList())
-                if (g.GetComponent<Camera>() is Camera c && c.enabled && g.activeInHierarchy)
-                    foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
-                        if (mb.enabled && mb.started) mb.Invoke("OnPostRender");
+            Call("OnPostRender", mb => mb.GetComponent<Camera>() is Camera c && c.enabled);
             Call("OnGUI");
             Resume(r => r.wait is WaitForEndOfFrame);
             foreach ((Object obj, float due) d in destroys.Where(d => d.due <= Time.time).ToList())
@@ -98,10 +95,10 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.enabled).ToList();
 
-        static void Call(string method)
+        static void Call(string method, Func<MonoBehaviour, bool> only = null)
         {
             foreach (MonoBehaviour mb in Behaviours())
-                if (mb && mb.enabled && mb.started && mb.gameObject.activeInHierarchy) mb.Invoke(method);
+                if (mb && mb.enabled && mb.started && mb.gameObject.activeInHierarchy && (only == null || only(mb))) mb.Invoke(method);
         }
 
         // On a press the collider under the mouse gets OnMouseDown, OnMouseDrag while held,
