@@ -200,6 +200,7 @@ namespace UnityEngine
         public static float maximumDeltaTime = 1 / 3f;
         public static float fixedDeltaTime = 0.02f;
         static double frameTime, fixedTime;
+        static float frameDelta;
 
         internal static void Reset()
         {
@@ -210,7 +211,7 @@ namespace UnityEngine
         // Each frame is 1/60 s times timeScale.
         internal static void BeginFrame()
         {
-            deltaTime = Math.Min(1 / 60f, maximumDeltaTime) * timeScale;
+            deltaTime = frameDelta = Math.Min(1 / 60f, maximumDeltaTime) * timeScale;
             frameTime += deltaTime;
             time = (float)frameTime;
         }
@@ -228,7 +229,7 @@ namespace UnityEngine
         internal static void EndFixedStep()
         {
             time = (float)frameTime;
-            deltaTime = Math.Min(1 / 60f, maximumDeltaTime) * timeScale;
+            deltaTime = frameDelta;
         }
     }
 
