@@ -8,6 +8,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
+        public bool orthographic;
+        public float orthographicSize = 5;
         public int cullingMask = -1;
         public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
 
@@ -22,13 +24,14 @@ namespace UnityEngine
             }
         }
 
-        float TanHalf => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        // Half the view's height at depth z: orthographicSize at any depth, or widening with the field of view.
+        float HalfHeight(float z) => orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
         float Aspect => (float)Screen.width / Screen.height;
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            return new Vector3((p.x / (p.z * TanHalf * Aspect) + 1) / 2, (p.y / (p.z * TanHalf) + 1) / 2, p.z);
+            return new Vector3((p.x / (HalfHeight(p.z) * Aspect) + 1) / 2, (p.y / HalfHeight(p.z) + 1) / 2, p.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -39,10 +42,11 @@ namespace UnityEngine
 
         // Camera space of a screen point at depth z.
         Vector3 Local(Vector3 screen, float z) =>
-            new Vector3((screen.x / Screen.width * 2 - 1) * z * TanHalf * Aspect, (screen.y / Screen.height * 2 - 1) * z * TanHalf, z);
+            new Vector3((screen.x / Screen.width * 2 - 1) * HalfHeight(z) * Aspect, (screen.y / Screen.height * 2 - 1) * HalfHeight(z), z);
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * Local(position, position.z);
-        public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.rotation * Local(position, 1));
+        public Ray ScreenPointToRay(Vector3 position) =>
+            new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.rotation * (Local(position, 1) - Local(position, 0)));
     }
 
     public class Material : Object

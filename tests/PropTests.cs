@@ -80,11 +80,18 @@ public class PropTests : Scene
         front.SortingLayerID = 2;
         Camera camera = Level.Add<Camera>("Hud");
         camera.transform.position = new Vector3(3, 4, -10);
-        PivotScreen pivot = Level.Child("Corner", null, false).AddComponent<PivotScreen>();
-        pivot.mainCam = camera;
-        pivot.difference = new Vector3(1, 1, 0);
-        pivot.transform.position = new Vector3(0, 0, 5);
-        pivot.gameObject.SetActive(true);
+        camera.orthographic = true;
+        camera.orthographicSize = 4.5f;
+        PivotScreen[] pivots = { Level.Child("TopRight", null, false).AddComponent<PivotScreen>(), Level.Child("BottomLeft", null, false).AddComponent<PivotScreen>() };
+        pivots[0].side = PivotScreen.screenSide.topRight;
+        pivots[1].side = PivotScreen.screenSide.bottomLeft;
+        foreach (PivotScreen pivot in pivots)
+        {
+            pivot.mainCam = camera;
+            pivot.difference = new Vector3(1, 1, 0);
+            pivot.transform.position = new Vector3(0, 0, 5);
+            pivot.gameObject.SetActive(true);
+        }
         TestBar bar = Level.Add<TestBar>("Bar");
         bar.BarAnimation = bar.gameObject.AddComponent<Animation>();
         bar.anim = 0.05f;
@@ -93,7 +100,8 @@ public class PropTests : Scene
         Engine.Step();
         Assert.Equal(5, front.GetComponent<Renderer>().sortingOrder);
         Assert.Equal(2, front.GetComponent<Renderer>().sortingLayerID);
-        Assert.Equal(new Vector3(4, 5, 5), pivot.transform.position);
+        Assert.Equal(new Vector3(12, 9.5f, 5), pivots[0].transform.position);
+        Assert.Equal(new Vector3(-4, 0.5f, 5), pivots[1].transform.position);
         Assert.Equal(0.01f, bar.BarAnimation["BarAnimation"].time);
         Assert.Equal(0.5f, Time.timeScale);
         bar.anim = 1.5f;
