@@ -21,6 +21,7 @@ public class ControlApp : MonoBehaviour
     private bool completed;
     private bool roundOver;
     private int roundPoints;
+    private int pauseFrame = -1;
 
     void Awake()
     {
@@ -107,6 +108,10 @@ public class ControlApp : MonoBehaviour
 
     public void PauseGame(int player)
     {
+        //every player's pack asks in the same frame: the pause toggles once
+        if (pauseFrame == Time.frameCount)
+            return;
+        pauseFrame = Time.frameCount;
         GameData.instance.isPaused = !GameData.instance.isPaused;
         Time.timeScale = GameData.instance.isPaused ? 0 : 1;
         pauseMenu.SetActive(GameData.instance.isPaused);

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         internal static string pendingLevel;
-        static int frame;
+        internal static int frame;
         static Collider pressed;
 
         // The objects of the scene, for the host to look at.
@@ -199,6 +199,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float maximumDeltaTime = 1 / 3f;
         public static float fixedDeltaTime = 0.02f;
+        public static int frameCount => Engine.frame;
         static double frameTime, fixedTime;
         static float frameDelta;
 

@@ -90,6 +90,7 @@ public class RoundTests : Scene
         PlayerPack pack = Level.Add<PlayerPack>("PlayerPack");
         pack.camHud = Level.Add<Camera>("HudCamera");
         pack.playerNumber = 1;
+        Level.Add<PlayerPack>("PlayerPack0").camHud = Level.Add<Camera>("HudCamera0");
         Engine.Step();
         Assert.Equal(10, pack.camHud.gameObject.layer);
         Assert.Equal(1 << 10, pack.camHud.cullingMask);
@@ -98,6 +99,16 @@ public class RoundTests : Scene
         Assert.True(level.data.isPaused);
         Assert.Equal(0, Time.timeScale);
         Assert.True(level.pauseMenu.activeSelf);
+        Input.SetKey("v", false);
+        Engine.Step();
+        Input.SetKey("v", true);
+        Engine.Step();
+        Assert.False(level.data.isPaused);
+        Input.SetKey("v", false);
+        Engine.Step();
+        Input.SetKey("v", true);
+        Engine.Step();
+        Engine.Step();
         level.pauseMenu.SendMessage("SetOptions", 0);
         Assert.False(level.data.isPaused);
         Assert.Equal(1, Time.timeScale);
