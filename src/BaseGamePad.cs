@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +25,7 @@ public class BaseGamePad : MonoBehaviour
     public int localPlayers = 1;
     public bool usingRightStick;
     public JoyState[] JoyData = { new JoyState(), new JoyState() };
-    private bool reading = true;
+    private readonly List<string> heldAtCrash = new List<string>();
 
     void Awake()
     {
@@ -35,33 +36,41 @@ public class BaseGamePad : MonoBehaviour
 
     void Update()
     {
-        if (!reading)
-            return;
         usingRightStick = false;
         for (int i = 0; i < JoyData.Length; i++)
         {
             string joy = "Joy" + (i + 1);
             JoyData[i].leftVector = new Vector2(Input.GetAxis("Horizontal" + joy), Input.GetAxis("Vertical" + joy));
             JoyData[i].rightVector = new Vector2(Input.GetAxis("RightHorizontal" + joy), Input.GetAxis("RightVertical" + joy));
-            JoyData[i].button1 = Input.GetButton("Button1" + joy);
-            JoyData[i].button2 = Input.GetButton("Button2" + joy);
-            JoyData[i].button3 = Input.GetButton("Button3" + joy);
+            JoyData[i].button1 = Read("Button1" + joy);
+            JoyData[i].button2 = Read("Button2" + joy);
+            JoyData[i].button3 = Read("Button3" + joy);
             if (JoyData[i].rightVector != Vector2.zero)
                 usingRightStick = true;
         }
     }
 
+    //a button held when the pads are let go counts again once it has been released
+    private bool Read(string button)
+    {
+        if (!Input.GetButton(button))
+            heldAtCrash.Remove(button);
+        return Input.GetButton(button) && !heldAtCrash.Contains(button);
+    }
+
     public void disableGamePad()
     {
-        reading = false;
         usingRightStick = false;
+        for (int i = 1; i <= JoyData.Length; i++)
+            for (int b = 1; b <= 3; b++)
+                if (Input.GetButton("Button" + b + "Joy" + i))
+                    heldAtCrash.Add("Button" + b + "Joy" + i);
         JoyData = new JoyState[] { new JoyState(), new JoyState() };
     }
 
     //the options screen stores 1 for the remote and 2 for the gamepad
     public void SetPlatformGamePad()
     {
-        reading = true;
         gameMode = (gMode)GameData.instance.gameMode;
     }
 }

@@ -183,6 +183,7 @@ public class GliderTests : Scene
     public void HittingTheSlopeCrashesIntoARagDoll()
     {
         level.TakeOff();
+        Input.SetButton("Button1Joy1", true);
         MoveTo(2.7f, 60, 30);
         Engine.Step(2);
         GameObject ragDoll = Engine.Objects.Single(g => g.name == "RagDoll(Clone)");
@@ -192,10 +193,18 @@ public class GliderTests : Scene
         Assert.False(level.glider);
         Assert.Equal(0, level.data.currentUser.score);
         Assert.Equal(0, Count("ParachuteCrash(Clone)"));
-        Input.SetButton("Button1Joy1", true);
         Engine.Step();
-        Assert.False(BaseGamePad.instance.JoyData[0].button1);
         Assert.True(level.failScreen.activeSelf);
+        Assert.True(level.control);
+        Input.SetButton("Button1Joy1", false);
+        Engine.Step();
+        Level.Press("Button1Joy1");
+        Assert.False(level.control);
+        Level next = Level.Build();
+        Engine.Step();
+        next.glider.SendMessage("WaitForStart");
+        Level.Press("Button1Joy1");
+        Assert.True(next.follow.enabled);
     }
 
     [Fact]
