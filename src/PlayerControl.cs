@@ -525,6 +525,7 @@ public class PlayerControl : MonoBehaviour {
     //calculate point system
     private void points()
     {
+        cal = Vector3.zero;
         RaycastHit hit;
         bool infrontRay = false;
         Vector3 hitDist = new Vector3(100,100,100);

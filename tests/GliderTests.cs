@@ -81,6 +81,13 @@ public class GliderTests : Scene
         StepUntil(() => level.bonus.text != "");
         int m = int.Parse(level.multiplier.text.Substring(1));
         Assert.Equal("+" + 500 * m * m, level.bonus.text);
+        Engine.Step();
+        int close = int.Parse(level.points.text);
+        float bar = level.glider.BarAnimation["BarAnimation"].time;
+        MoveTo(-50, 60, 200);
+        Engine.Step(30);
+        Assert.Equal(close, int.Parse(level.points.text));
+        Assert.True(level.glider.BarAnimation["BarAnimation"].time < bar);
         level.control.CheckCompletion();
         Assert.Equal(0, Mark);
         level.control.AddObjective();
