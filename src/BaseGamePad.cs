@@ -53,9 +53,10 @@ public class BaseGamePad : MonoBehaviour
     //a button held when the pads are let go counts again once it has been released
     private bool Read(string button)
     {
-        if (!Input.GetButton(button))
+        bool held = Input.GetButton(button);
+        if (!held)
             heldAtCrash.Remove(button);
-        return Input.GetButton(button) && !heldAtCrash.Contains(button);
+        return held && !heldAtCrash.Contains(button);
     }
 
     public void disableGamePad()

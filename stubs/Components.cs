@@ -31,7 +31,8 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            return new Vector3((p.x / (HalfHeight(p.z) * Aspect) + 1) / 2, (p.y / HalfHeight(p.z) + 1) / 2, p.z);
+            float half = HalfHeight(p.z);
+            return new Vector3((p.x / (half * Aspect) + 1) / 2, (p.y / half + 1) / 2, p.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)

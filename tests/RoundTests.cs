@@ -91,24 +91,23 @@ public class RoundTests : Scene
         pack.camHud = Level.Add<Camera>("HudCamera");
         pack.playerNumber = 1;
         Level.Add<PlayerPack>("PlayerPack0").camHud = Level.Add<Camera>("HudCamera0");
+        void PressV()
+        {
+            Input.SetKey("v", true);
+            Engine.Step();
+            Input.SetKey("v", false);
+            Engine.Step();
+        }
         Engine.Step();
         Assert.Equal(10, pack.camHud.gameObject.layer);
         Assert.Equal(1 << 10, pack.camHud.cullingMask);
-        Input.SetKey("v", true);
-        Engine.Step();
+        PressV();
         Assert.True(level.data.isPaused);
         Assert.Equal(0, Time.timeScale);
         Assert.True(level.pauseMenu.activeSelf);
-        Input.SetKey("v", false);
-        Engine.Step();
-        Input.SetKey("v", true);
-        Engine.Step();
+        PressV();
         Assert.False(level.data.isPaused);
-        Input.SetKey("v", false);
-        Engine.Step();
-        Input.SetKey("v", true);
-        Engine.Step();
-        Engine.Step();
+        PressV();
         level.pauseMenu.SendMessage("SetOptions", 0);
         Assert.False(level.data.isPaused);
         Assert.Equal(1, Time.timeScale);
