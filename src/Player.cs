@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Player : MonoBehaviour {
 	public float speed = 0.6f;
@@ -32,6 +33,7 @@ public class Player : MonoBehaviour {
 	private AudioSource Music;
 	private static bool locked = true;//是否锁定
 	private bool lockBody;
+	private List<KeyCode> keysUp = new List<KeyCode>();//arrow keys released since the last physics step
 
 	public AudioClip[] Musics;
 	public AudioClip musicClip;
@@ -144,7 +146,7 @@ public class Player : MonoBehaviour {
 			// banks.
 			transform.Rotate(0, -transform.right.y, -transform.right.y);//以物体右边为方向旋转？
 			//可以前滚翻后滚翻等操作
-			if((Input.GetKey("left shift")  && Input.GetKeyUp(KeyCode.DownArrow)) || (Input.GetAxis("Vertical") < -0.8 && Input.GetButton("Fire3"))) { 
+			if((Input.GetKey("left shift")  && keysUp.Contains(KeyCode.DownArrow)) || (Input.GetAxis("Vertical") < -0.8 && Input.GetButton("Fire3"))) { 
 				// manobra is never cleared in this class, so only one trick scores unless
 				// something else resets it.
 				if(!manobra && currentBaseState.nameHash == idleState){//idle
@@ -153,28 +155,28 @@ public class Player : MonoBehaviour {
 					manobra = true;
 				}
 			}
-			if((Input.GetKey("left shift")  && Input.GetKeyUp(KeyCode.UpArrow)) || (Input.GetAxis("Vertical") > 0.8 && Input.GetButton("Fire3"))) { 
+			if((Input.GetKey("left shift")  && keysUp.Contains(KeyCode.UpArrow)) || (Input.GetAxis("Vertical") > 0.8 && Input.GetButton("Fire3"))) { 
 				if(!manobra && currentBaseState.nameHash == idleState){
 					anim.SetBool("FrontFlip",true);
 					AddPoints(1000,displayInt);
 					manobra = true;
 				}
 			}
-			if((Input.GetKey("left shift")  && Input.GetKeyUp(KeyCode.LeftArrow)) || (Input.GetAxis("Horizontal") < -0.8 && Input.GetButton("Fire3"))) { 
+			if((Input.GetKey("left shift")  && keysUp.Contains(KeyCode.LeftArrow)) || (Input.GetAxis("Horizontal") < -0.8 && Input.GetButton("Fire3"))) { 
 				if(!manobra && currentBaseState.nameHash == idleState){
 					anim.SetBool("RollLeft",true);
 					AddPoints(500,displayInt);
 					manobra = true;
 				}
 			}
-			if((Input.GetKey("left shift")  && Input.GetKeyUp(KeyCode.RightArrow)) || (Input.GetAxis("Horizontal") > 0.8 && Input.GetButton("Fire3"))) { 
+			if((Input.GetKey("left shift")  && keysUp.Contains(KeyCode.RightArrow)) || (Input.GetAxis("Horizontal") > 0.8 && Input.GetButton("Fire3"))) { 
 				if(!manobra && currentBaseState.nameHash == idleState){
 					anim.SetBool("RollRight",true);
 					AddPoints(500,displayInt);
 					manobra = true;
 				}
 			}
-			if((Input.GetKey(KeyCode.Z) && Input.GetKeyUp(KeyCode.DownArrow)) || (Input.GetAxis("Vertical") < -0.8 && Input.GetButton("Jump"))) { 
+			if((Input.GetKey(KeyCode.Z) && keysUp.Contains(KeyCode.DownArrow)) || (Input.GetAxis("Vertical") < -0.8 && Input.GetButton("Jump"))) { 
 				if(!manobra && currentBaseState.nameHash == idleState){
 					anim.SetBool("backC",true);
 					AddPoints(500,displayInt);
@@ -236,6 +238,7 @@ public class Player : MonoBehaviour {
 				}
 			}
 		}
+		keysUp.Clear();
 	}	
 	void OnTriggerEnter(Collider other){
 		// tibum makes the splash run once; the player object is destroyed and replaced by the dead
@@ -326,6 +329,10 @@ public class Player : MonoBehaviour {
 	/// 设置暂停菜单
 	/// </summary>
 	void Update() {
+		// A key-up lasts one frame, which may run no physics step or several; it is kept for the
+		// next FixedUpdate.
+		foreach (KeyCode k in new KeyCode[]{KeyCode.DownArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.RightArrow})
+			if (Input.GetKeyUp(k)) keysUp.Add(k);
 		if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Escape))//打开菜单
         {
             //如果当前界面上没有菜单界面

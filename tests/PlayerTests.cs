@@ -70,6 +70,19 @@ public class PlayerTests : Scene
     }
 
     [Fact]
+    public void AnArrowReleasedOnAFrameWithoutAPhysicsStepStillFlips()
+    {
+        Input.SetKey("left shift", true);
+        Input.SetKey("down", true);
+        Engine.Step(6 - Time.frameCount);
+        // Frame 7 runs no physics step: 60 frames a second against 50 steps.
+        Input.SetKey("down", false);
+        Engine.Step(2);
+        Assert.True(player.anim.GetBool("BackFlipP"));
+        Assert.Equal(1000, data.Player1ppt);
+    }
+
+    [Fact]
     public void Fire1OpensOnePauseMenuAndAfterTheRunReturnReloads()
     {
         Level.Press("Fire1");
