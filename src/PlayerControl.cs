@@ -345,9 +345,9 @@ public class PlayerControl : MonoBehaviour {
 
         //left trick mode
         currentBaseState = animator.GetCurrentAnimatorStateInfo(0);        
-        // Clears onTrick as soon as the animator returns to the idle state, which lets the next
-        // trick or the parachute start.
-        if (onTrick && currentBaseState.nameHash == idleState)
+        // Clears onTrick once the animator is back in the idle state and not fading out of it,
+        // which lets the next trick or the parachute start.
+        if (onTrick && currentBaseState.nameHash == idleState && !animator.IsInTransition(0))
             onTrick = false;
     }    
 

@@ -106,7 +106,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, float> values = new Dictionary<string, float>();
-        int state = StringToHash("Base Layer.");
+        int state = StringToHash("Base Layer."), next;
 
         public static int StringToHash(string name)
         {
@@ -118,7 +118,10 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => values[name] = value ? 1 : 0;
         public bool GetBool(string name) => values.TryGetValue(name, out float v) && v != 0;
         public void SetFloat(string name, float value) => values[name] = value;
-        public void Play(string stateName) => state = StringToHash("Base Layer." + stateName);
+        public void Play(string stateName) { state = StringToHash("Base Layer." + stateName); next = 0; }
+        // A fade toward stateName: the current state stays until the host plays the next one.
+        public void CrossFade(string stateName, float normalizedTransitionDuration) => next = StringToHash("Base Layer." + stateName);
+        public bool IsInTransition(int layerIndex) => next != 0;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { nameHash = state };
     }
 

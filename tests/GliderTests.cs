@@ -103,9 +103,15 @@ public class GliderTests : Scene
         MoveTo(-50, 80, 30);
         Engine.Step();
         int before = int.Parse(level.points.text);
-        Stick("RightVerticalJoy1", -1);
+        Input.SetAxis("RightVerticalJoy1", -1);
+        Engine.Step();
+        level.animator.CrossFade("BackFlip", 0.1f);
+        Engine.Step(10);
         Assert.Equal(before + 500, int.Parse(level.points.text));
         Assert.Equal("X1", level.slowMotion.text);
+        level.animator.Play("On Air");
+        Stick("RightVerticalJoy1", -1);
+        Assert.Equal(before + 1000, int.Parse(level.points.text));
         level.control.AddObjective();
         level.control.CheckCompletion();
         Assert.Equal(0, Mark);
