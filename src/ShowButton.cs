@@ -35,13 +35,13 @@ public class ShowButton : MonoBehaviour
 
         if (transition)
         {
-            StartCoroutine(StartTransition(sp));
+            StartCoroutine("StartTransition", sp);
         }
     }
 
     IEnumerator StartTransition(SpriteRenderer sp)
     {
-        int circle = 0;
+        int circle = (int)(Time.time / 2);
         float alpha = 1;
         float min = 0;
 
@@ -51,10 +51,10 @@ public class ShowButton : MonoBehaviour
             float lerp = Mathf.PingPong(Time.time, 1) / 1;
             alpha = Mathf.Lerp(0.0f, 1.0f, lerp);
             sp.color = new Color(1f, 1f, 1f, alpha);
-            // The sprite only swaps when alpha is exactly 0, which happens only if a frame lands
-            // on that point.
-            if (alpha == 0)
+            // The sprite swaps each time alpha passes 0, at every even second.
+            if ((int)(Time.time / 2) > circle)
             {
+                circle = (int)(Time.time / 2);
 
                 if (sp.sprite == positivePad) sp.sprite = PositiveRemote;
                 else if (sp.sprite == PositiveRemote) sp.sprite = positivePad;

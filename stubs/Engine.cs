@@ -207,6 +207,7 @@ namespace UnityEngine
         {
             frameTime = fixedTime = time = deltaTime = 0;
             timeScale = 1;
+            fixedDeltaTime = 0.02f;
         }
 
         // Each frame is 1/60 s times timeScale.

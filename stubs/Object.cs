@@ -154,6 +154,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Run(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Engine.Run(this, (IEnumerator)Method(GetType(), methodName, 0).Invoke(this, null), methodName);
+        public Coroutine StartCoroutine(string methodName, object value) => Engine.Run(this, (IEnumerator)Method(GetType(), methodName, 1).Invoke(this, new[] { value }), methodName);
         public void StopCoroutine(string methodName) => Engine.Stop(this, methodName);
 
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();

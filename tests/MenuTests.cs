@@ -124,6 +124,8 @@ public class MenuTests : Scene
         prompt.positivePad = new Sprite();
         prompt.PositiveRemote = new Sprite();
         prompt.transition = true;
+        // With physics steps 0.03 s apart no step lands on an even second, where alpha is 0.
+        Time.fixedDeltaTime = 0.03f;
         Engine.Step();
         sprite.gameObject.SetActive(true);
         Assert.Same(prompt.positivePad, sprite.sprite);
