@@ -7,11 +7,14 @@ public class CameraShake : MonoBehaviour {
 	public Camera thisCam;
 	
 	void FixedUpdate () {
-		// Each physics step adds a random 0 to shakeAmount degrees to a base field of view of 70.
-		if(Shake > 0)
+		// Each physics step adds a random 0 to shakeAmount degrees to a base field of view of 70,
+		// for Shake seconds.
+		if(Shake > 0){
 			thisCam.fieldOfView = 70 + Random.Range(0,shakeAmount);
-		else{
+			Shake -= Time.deltaTime;
+		}else{
 			Shake = 0;
+			thisCam.fieldOfView = 70;
 		}
 	}
 }

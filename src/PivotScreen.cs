@@ -40,12 +40,10 @@ public class PivotScreen : MonoBehaviour {
         Vector3 topRight = new Vector3(mainCam.pixelRect.xMax, mainCam.pixelRect.yMax, 0);
         Vector3 bottomLeft = new Vector3(mainCam.pixelRect.xMin, mainCam.pixelRect.yMin, 0);
         Vector3 bottomRight = new Vector3(mainCam.pixelRect.xMax, mainCam.pixelRect.yMin, 0);
-        // The center rows use yMax/2 and xMax/2, which is the middle only when the rect starts at
-        // 0; a viewport at y 100 to 500 gives 250, not 300.
-        Vector3 centerLeft = new Vector3(mainCam.pixelRect.xMin, mainCam.pixelRect.yMax/2, 0);
-        Vector3 centerRight = new Vector3(mainCam.pixelRect.xMax, mainCam.pixelRect.yMax / 2, 0);
-        Vector3 bottomCenter = new Vector3(mainCam.pixelRect.xMax/2, mainCam.pixelRect.yMin, 0);
-        Vector3 topCenter = new Vector3(mainCam.pixelRect.xMax/2, mainCam.pixelRect.yMax, 0);
+        Vector3 centerLeft = new Vector3(mainCam.pixelRect.xMin, mainCam.pixelRect.center.y, 0);
+        Vector3 centerRight = new Vector3(mainCam.pixelRect.xMax, mainCam.pixelRect.center.y, 0);
+        Vector3 bottomCenter = new Vector3(mainCam.pixelRect.center.x, mainCam.pixelRect.yMin, 0);
+        Vector3 topCenter = new Vector3(mainCam.pixelRect.center.x, mainCam.pixelRect.yMax, 0);
 
         if (side == screenSide.topLeft)
         {

@@ -63,15 +63,13 @@ public class ScriptPan : MonoBehaviour {
         touchPlane = new Plane(Vector3.forward, - kPlaneDistance);
         previousPosArray = new List<Vector3>();
         
-        // Starting at 0 means the box always includes the origin, even when every path point lies
-        // on one side of it.
-        float Xmin = 0;
-        float Ymin = 0;
-        float Zmin = 0;
+        float Xmin = Mathf.Infinity;
+        float Ymin = Mathf.Infinity;
+        float Zmin = Mathf.Infinity;
 
-        float Xmax = 0;
-        float Ymax = 0;
-        float Zmax = 0;
+        float Xmax = -Mathf.Infinity;
+        float Ymax = -Mathf.Infinity;
+        float Zmax = -Mathf.Infinity;
 
         for(int i = 0; i < path.Length; i++)
         {
@@ -122,8 +120,8 @@ public class ScriptPan : MonoBehaviour {
                 averageVelocity = Vector3.zero;
                 foreach (Vector3 subVelocity in previousPosArray)
                         averageVelocity += subVelocity;
-                // With no FixedUpdate samples yet the count is 0 and the division yields NaN.
-                averageVelocity = averageVelocity / (previousPosArray.Count);
+                // With no FixedUpdate sample yet the average stays zero.
+                averageVelocity = averageVelocity / Mathf.Max(1, previousPosArray.Count);
             }
             
             for (int i = 0; i < path.Length; i++)

@@ -36,10 +36,8 @@ public class SmoothFollow2 : MonoBehaviour
             float wantedHeight = target.position.y + height;
             float currentRotationAngle = transform.eulerAngles.y;
             float currentHeight = transform.position.y;
-            // Damping uses maximumDeltaTime, a fixed setting, so the step size per frame does not
-            // follow actual frame time.
-            currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.maximumDeltaTime);
-            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.maximumDeltaTime);
+            currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+            currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
             Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
             Vector3 pos = target.position;
             pos -= currentRotation * Vector3.forward * distance;
