@@ -34,6 +34,7 @@ public class Player : MonoBehaviour {
 	private static bool locked = true;//是否锁定
 	private bool lockBody;
 	private List<KeyCode> keysUp = new List<KeyCode>();//arrow keys released since the last physics step
+	static KeyCode[] arrows = {KeyCode.DownArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.RightArrow};
 
 	public AudioClip[] Musics;
 	public AudioClip musicClip;
@@ -331,7 +332,7 @@ public class Player : MonoBehaviour {
 	void Update() {
 		// A key-up lasts one frame, which may run no physics step or several; it is kept for the
 		// next FixedUpdate.
-		foreach (KeyCode k in new KeyCode[]{KeyCode.DownArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.RightArrow})
+		foreach (KeyCode k in arrows)
 			if (Input.GetKeyUp(k)) keysUp.Add(k);
 		if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Escape))//打开菜单
         {

@@ -106,7 +106,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, float> values = new Dictionary<string, float>();
-        int state = StringToHash("Base Layer."), next;
+        int state = StringToHash("Base Layer.");
+        bool fading;
 
         public static int StringToHash(string name)
         {
@@ -118,10 +119,10 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => values[name] = value ? 1 : 0;
         public bool GetBool(string name) => values.TryGetValue(name, out float v) && v != 0;
         public void SetFloat(string name, float value) => values[name] = value;
-        public void Play(string stateName) { state = StringToHash("Base Layer." + stateName); next = 0; }
+        public void Play(string stateName) { state = StringToHash("Base Layer." + stateName); fading = false; }
         // A fade toward stateName: the current state stays until the host plays the next one.
-        public void CrossFade(string stateName, float normalizedTransitionDuration) => next = StringToHash("Base Layer." + stateName);
-        public bool IsInTransition(int layerIndex) => next != 0;
+        public void CrossFade(string stateName, float normalizedTransitionDuration) => fading = true;
+        public bool IsInTransition(int layerIndex) => fading;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { nameHash = state };
     }
 
