@@ -11,7 +11,7 @@ public class CreateLevelCards : MonoBehaviour {
 		for (int i = 0; i < 20; i++)
 		{
 			
-			GameObject go = Instantiate(Card) as GameObject;
+			GameObject go = Instantiate(Card);
 			
 			go.transform.parent = this.transform;
 			go.transform.localPosition = new Vector3(0,0,i*2);

@@ -4,7 +4,7 @@ public class PauseMenuOPT : MonoBehaviour {
 	GameData getGameData;
 	// Use this for initialization
 	void Start () {
-		getGameData = (GameData)GameObject.FindGameObjectWithTag("GameController").GetComponent<GameData>();
+		getGameData = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameData>();
 	}
 	
 	void SetOptions(int action)

@@ -247,7 +247,7 @@ public class Player : MonoBehaviour {
 		if(other.tag == "water" && !tibum){
 				Instantiate(Splash,transform.position,Quaternion.identity);
 				GameObject d;
-				d = ((Transform)Instantiate(dead,transform.position,transform.rotation)).gameObject;
+				d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 				if(openingP){
 					d.GetComponent<Rigidbody>().velocity = d.transform.forward * 30;
 				}
@@ -286,7 +286,7 @@ public class Player : MonoBehaviour {
 	void crash(){
 		camDist.distance = 4f;
 		GameObject d;
-		d = ((Transform)Instantiate(dead,transform.position,transform.rotation)).gameObject;
+		d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 		d.GetComponent<Rigidbody>().velocity = d.transform.forward * 100;
 		// The dead body takes the Player tag so lookups by tag still find a target after this
 		// object goes.
@@ -300,7 +300,7 @@ public class Player : MonoBehaviour {
 	void crashSuave(){
 		camDist.distance = 4f;
 		GameObject d;
-		d = ((Transform)Instantiate(dead,transform.position,transform.rotation)).gameObject;
+		d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 		d.GetComponent<Rigidbody>().velocity = d.transform.forward * 30;
 		d.tag = "Player";
 		Music.volume = 0.18f;

@@ -916,12 +916,12 @@ public class PlayerControl : MonoBehaviour {
         // A crash records a score of 0 for the current user.
         GameData.instance.currentUser.score = 0;
 
-        GameObject ragDoll = (GameObject)Instantiate(RagDoll, transform.position, transform.rotation);
+        GameObject ragDoll = Instantiate(RagDoll, transform.position, transform.rotation);
         ragDoll.transform.parent = transform.parent;
 
         if (onParachute)
         {
-            GameObject parachutebroke = (GameObject)Instantiate(ParachuteCrash, transform.position, transform.rotation);
+            GameObject parachutebroke = Instantiate(ParachuteCrash, transform.position, transform.rotation);
             parachutebroke.transform.parent = transform.parent;
         }
 

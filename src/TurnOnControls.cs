@@ -13,7 +13,7 @@ public class TurnOnControls : MonoBehaviour
     {
         if (Input.GetKeyDown("v"))
         {
-            GameObject myChar = (GameObject)Instantiate(thePlayer, transform.position, transform.rotation);
+            GameObject myChar = Instantiate(thePlayer, transform.position, transform.rotation);
             // The player takes the camera's parent so both live under the same parent.
             myChar.transform.parent = PlayerCamera.transform.parent;
             PlayerCamera.target = myChar.transform;
