@@ -136,10 +136,9 @@ public class CarrosselRotate : MonoBehaviour {
 		// Cleared here and set again only by the tween's oncomplete callback.
 		canSelect = false;
 		
-		GameObject go = this.gameObject;
 		
 		
-		iTween.RotateAdd(go, iTween.Hash("y", value, "speed",80, "oncomplete","RotationCompleted", "oncompletetarget", go));
+		iTween.RotateAdd(gameObject, iTween.Hash("y", value, "speed",80, "oncomplete","RotationCompleted", "oncompletetarget", gameObject));
 
 	}
 	
@@ -164,8 +163,7 @@ public class CarrosselRotate : MonoBehaviour {
             max[i].position = new Vector3(x, transform.position.y, z);
         }
 
-        float roto = 0;
-        roto = Vector3.Angle(transform.position, max[0].position);
+        float roto = Vector3.Angle(transform.position, max[0].position);
         transform.eulerAngles = new Vector3(0, roto, 0);
     }
 }

@@ -246,8 +246,7 @@ public class Player : MonoBehaviour {
 		// prefab.
 		if(other.tag == "water" && !tibum){
 				Instantiate(Splash,transform.position,Quaternion.identity);
-				GameObject d;
-				d = Instantiate(dead,transform.position,transform.rotation).gameObject;
+				GameObject d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 				if(openingP){
 					d.GetComponent<Rigidbody>().velocity = d.transform.forward * 30;
 				}
@@ -285,8 +284,7 @@ public class Player : MonoBehaviour {
 	}
 	void crash(){
 		camDist.distance = 4f;
-		GameObject d;
-		d = Instantiate(dead,transform.position,transform.rotation).gameObject;
+		GameObject d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 		d.GetComponent<Rigidbody>().velocity = d.transform.forward * 100;
 		// The dead body takes the Player tag so lookups by tag still find a target after this
 		// object goes.
@@ -299,8 +297,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	void crashSuave(){
 		camDist.distance = 4f;
-		GameObject d;
-		d = Instantiate(dead,transform.position,transform.rotation).gameObject;
+		GameObject d = Instantiate(dead,transform.position,transform.rotation).gameObject;
 		d.GetComponent<Rigidbody>().velocity = d.transform.forward * 30;
 		d.tag = "Player";
 		Music.volume = 0.18f;

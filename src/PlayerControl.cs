@@ -312,8 +312,7 @@ public class PlayerControl : MonoBehaviour {
         camera.target.transform.localPosition = Vector3.Lerp(camera.target.transform.localPosition, new Vector3(0, -0.04f, 0.5f), Time.deltaTime);
         camAngle = Mathf.Abs(transform.forward.y * 2);
 
-        float verticalDown = 0f;
-        verticalDown = BaseGamePad.instance.JoyData[MultiPlayer].leftVector.y;
+        float verticalDown = BaseGamePad.instance.JoyData[MultiPlayer].leftVector.y;
         
         // Clamps the pitch input: with the nose above -0.1 in forward.y it cannot pitch further
         // up, and below -0.8 it cannot dive further, keeping the dive inside that band.
@@ -754,8 +753,7 @@ public class PlayerControl : MonoBehaviour {
             verifyCollision = true;
             // The contact normal is measured against world up; more than 87 degrees means hitting
             // a wall or ceiling rather than the ground.
-            Vector3 normalSpot = other.contacts[0].normal;
-            float angle = Vector3.Angle(Vector3.up, normalSpot); //test angle of crash
+            float angle = Vector3.Angle(Vector3.up, other.contacts[0].normal); //test angle of crash
             string OtherStr = other.contacts[0].otherCollider.name; //get object
             GameObject rotation = other.contacts[0].otherCollider.gameObject; //pass object
             if (OtherStr == "CollisionElice1")

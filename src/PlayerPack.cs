@@ -14,7 +14,6 @@ public class PlayerPack : MonoBehaviour
     // Use this for initialization
     IEnumerator Start()
     {
-        int playerTotal = 1;
         yield return new WaitForEndOfFrame();
         control = ControlApp.instance;
         // Each player gets layer 9 plus the player number; the shift binds after the addition, so

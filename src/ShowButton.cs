@@ -43,7 +43,6 @@ public class ShowButton : MonoBehaviour
     {
         int circle = (int)(Time.time / 2);
         float alpha = 1;
-        float min = 0;
 
         while (true)
         {

@@ -9,8 +9,6 @@ public class ShowWinner : MonoBehaviour
     private void Start()
     {
 
-        TextMesh texts = gameObject.GetComponent<TextMesh>();
-
         GameData getGameDataStart = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameData>();
 
         if (player == 1)

@@ -38,9 +38,8 @@ public class UnityTimer : MonoBehaviour {
 
         
         textTimer.text = "Tempo: ";
-        string var = string.Format("{0:00}:{1:00}", minutes,seconds);
-        Thetimer = var;
-        textTimer.text += var;
+        Thetimer = string.Format("{0:00}:{1:00}", minutes,seconds);
+        textTimer.text += Thetimer;
         
 	}
 }

@@ -37,8 +37,7 @@ public class UnityTimerDown : MonoBehaviour {
         int intTime = (int)timeCount;
         int minutes = intTime / 60;
         int seconds = intTime % 60;
-        string var = string.Format("{0:00}:{1:00}", minutes, seconds);
-        timerText.text = var;
+        timerText.text = string.Format("{0:00}:{1:00}", minutes, seconds);
         // SendMessage without options logs an error if no component on this object has TimeOver.
         if(!timeOver && timeCount < 0)
             {

@@ -20,9 +20,7 @@ public class windWing : MonoBehaviour
     // The wing-leg bone sits at the midpoint of both legs, pushed sideways along its own right
     // axis by the same sway.
     Vector3 center = Vector3.Lerp(boneLegR.position, BoneLegL.position, 0.5f);
-    Vector3 rightup = BoneWingLeg.right * wind;
-    BoneWingLeg.position = center + rightup;
-    Quaternion legrotation = Quaternion.Lerp(boneLegR.rotation, BoneLegL.rotation, 0.5f);
-    BoneWingLeg.rotation = legrotation;
+    BoneWingLeg.position = center + BoneWingLeg.right * wind;
+    BoneWingLeg.rotation = Quaternion.Lerp(boneLegR.rotation, BoneLegL.rotation, 0.5f);
   }
 }
