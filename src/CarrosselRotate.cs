@@ -150,7 +150,7 @@ public class CarrosselRotate : MonoBehaviour {
 	}
 	
 	void drawCirclePoints(){
-        Vector3 cos = transform.position;
+        Vector3 center = transform.position;
         // The radius grows with the item count, for example 5 items give a radius of 4.
         float radius = 0.8f * max.Length;
         int limit = max.Length;
@@ -158,8 +158,8 @@ public class CarrosselRotate : MonoBehaviour {
         for (int i = 0; i < limit; i++)
         {
             float dAngle = aux * i;
-            float x = cos.x + radius * Mathf.Cos(dAngle);
-            float z = cos.z + radius * Mathf.Sin(dAngle);
+            float x = center.x + radius * Mathf.Cos(dAngle);
+            float z = center.z + radius * Mathf.Sin(dAngle);
             max[i].position = new Vector3(x, transform.position.y, z);
         }
 

@@ -34,7 +34,7 @@ public class PlayerControl : MonoBehaviour {
     //msg
     private string trickString = string.Empty;
     //script points
-    private Vector3 cal = Vector3.zero; //test var
+    private Vector3 proximity = Vector3.zero; //closeness to terrain on the left, right and down rays
     private Vector3 hitDistFloat = Vector3.zero; //var to fix bug
     //counter
     private int bufferTrick = 0; //counter to buffer trick
@@ -278,9 +278,9 @@ public class PlayerControl : MonoBehaviour {
 	}
 
     //set trick on x axis only
-    private void rollTrick(int vn)
+    private void rollTrick(int side)
     {
-        StartCoroutine(rollTrickC(vn));
+        StartCoroutine(rollTrickC(side));
     }
 
     IEnumerator rollTrickC(int side)
@@ -524,7 +524,7 @@ public class PlayerControl : MonoBehaviour {
     //calculate point system
     private void points()
     {
-        cal = Vector3.zero;
+        proximity = Vector3.zero;
         RaycastHit hit;
         bool infrontRay = false;
         Vector3 hitDist = new Vector3(100,100,100);
@@ -534,13 +534,13 @@ public class PlayerControl : MonoBehaviour {
             {
                 // This equals 100 minus the distance, so nearer terrain scores higher; a hit at 10
                 // units gives 90.
-                cal.x = -(-100 + hit.distance);
+                proximity.x = -(-100 + hit.distance);
                 infrontRay = true;
                 hitDist.x = hit.distance;
             }
             else
             {
-                cal.x = 0;
+                proximity.x = 0;
                 hitDist.x = 100;
             }
         }
@@ -549,31 +549,31 @@ public class PlayerControl : MonoBehaviour {
         {
             if (hit.distance > 0 && hit.transform.tag == "terrain")
             {
-                cal.y = -(-100 + hit.distance);
+                proximity.y = -(-100 + hit.distance);
                 infrontRay = true;
                 hitDist.y = hit.distance;
             }
             else
             {
                 hitDist.y = 100;
-                cal.y = 0;
+                proximity.y = 0;
             }
         }
         if (Physics.Raycast(transform.position, -transform.up, out hit, 100))
         {
             if (hit.distance > 0 && hit.transform.tag == "terrain")
             {
-                cal.z = -(-100 + hit.distance);
+                proximity.z = -(-100 + hit.distance);
                 infrontRay = true;
                 hitDist.z = hit.distance;
             }
             else
             {
                 hitDist.z = 100;
-                cal.z = 0;
+                proximity.z = 0;
             }
         }
-        float points = Mathf.Max(new float[] { cal.x, cal.y, cal.z });
+        float points = Mathf.Max(new float[] { proximity.x, proximity.y, proximity.z });
         // The nearest terrain hit on any of the three rays drives the multiplier; 100 means
         // nothing was near.
         float hitDistFloat = Mathf.Min(new float[] { hitDist.x, hitDist.y, hitDist.z });
@@ -586,7 +586,7 @@ public class PlayerControl : MonoBehaviour {
         float increasePts = (points / 24);
 
         // Taken before the cap, so the sound pitch still follows the uncapped value.
-        float CAMPT = increasePts / 2; 
+        float pitchBonus = increasePts / 2; 
         
         //if its higher, well set back to 6
         if (increasePts > 6)
@@ -596,9 +596,9 @@ public class PlayerControl : MonoBehaviour {
         camera.NewHeight = 0.84f + camAngle;
         camera.height = camera.NewHeight;
         //set sound effet
-        thisSound.pitch = CAMPT + 1 + camAngle;
+        thisSound.pitch = pitchBonus + 1 + camAngle;
         windSpeed.windSpeed = camAngle + 3;
-        soundFlapping.pitch = CAMPT + 1 + (camAngle * 0.01f);
+        soundFlapping.pitch = pitchBonus + 1 + (camAngle * 0.01f);
        
         //if hit distance is different than 100 mm, count points for multiplier and animation
         AnimateBar(increasePts / 4.12f); //max angle 4.5
@@ -755,10 +755,10 @@ public class PlayerControl : MonoBehaviour {
             // a wall or ceiling rather than the ground.
             float angle = Vector3.Angle(Vector3.up, other.contacts[0].normal); //test angle of crash
             string OtherStr = other.contacts[0].otherCollider.name; //get object
-            GameObject rotation = other.contacts[0].otherCollider.gameObject; //pass object
+            GameObject otherObject = other.contacts[0].otherCollider.gameObject; //pass object
             if (OtherStr == "CollisionElice1")
             {
-                Destroy(rotation, 1);
+                Destroy(otherObject, 1);
             }
 
             //water collision effect -----------------------
@@ -794,7 +794,7 @@ public class PlayerControl : MonoBehaviour {
                     {
                         // Parenting to the landing pad keeps the player riding the moving target
                         // once its Rigidbody is removed.
-                        transform.parent = rotation.transform;
+                        transform.parent = otherObject.transform;
                         Destroy(GetComponent<Rigidbody>());
                         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
                         if (!getGameData.LandObjective)

@@ -183,10 +183,10 @@ public class ScriptPan : MonoBehaviour {
                 
                 if (!moveBounds.Contains(desiredPosition))
                 {
-                    Vector3 realitePos = new Vector3(Mathf.Clamp(desiredPosition.x, boxMin.x, boxMax.x), Mathf.Clamp(desiredPosition.y, boxMin.y, boxMax.y), Mathf.Clamp(desiredPosition.z, boxMin.z, boxMax.z));
+                    Vector3 clampedPos = new Vector3(Mathf.Clamp(desiredPosition.x, boxMin.x, boxMax.x), Mathf.Clamp(desiredPosition.y, boxMin.y, boxMax.y), Mathf.Clamp(desiredPosition.z, boxMin.z, boxMax.z));
                     // Outside the box, only edgeResistance of the overshoot survives, giving a
                     // rubber-band pull.
-                    desiredPosition =  desiredPosition * edgeResistance +  realitePos * (1f - edgeResistance);
+                    desiredPosition =  desiredPosition * edgeResistance +  clampedPos * (1f - edgeResistance);
                 }
                 this.transform.position = desiredPosition;
                

@@ -16,7 +16,7 @@ public class SpriteTarget : MonoBehaviour
     private float angle1;
     private Rect rect;
     private Vector2 pivot;
-    private Matrix4x4 GUIMatrixBPK;
+    private Matrix4x4 GUIMatrixBackup;
     int canSee = 0;
     GameData getGameData;
 
@@ -90,11 +90,11 @@ public class SpriteTarget : MonoBehaviour
                 // Keeps the angle in 0-360; e.g. -90 becomes 270.
                 if (angle1 < 0) angle1 += 360;
 
-                GUIMatrixBPK = GUI.matrix;
+                GUIMatrixBackup = GUI.matrix;
                 GUIUtility.RotateAroundPivot(angle1, pivot);
                 GUI.DrawTexture(rect, arrowTexture);
                 // The saved matrix is restored so the rotation does not affect later GUI drawing.
-                GUI.matrix = GUIMatrixBPK;
+                GUI.matrix = GUIMatrixBackup;
             }
         }
     }
