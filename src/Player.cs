@@ -108,8 +108,8 @@ public class Player : MonoBehaviour {
 		// it reaches about 9 before the clamp.
 		int displayInt = Mathf.RoundToInt(dRay.magnitude / 20);
 		// Integer division happens before the float conversion, so 5 becomes 2, not 2.5.
-		float pitchBonus = (displayInt)/2;
-		float speedCalc = Mathf.Abs(transform.forward.y*(2));
+		float pitchBonus = displayInt/2;
+		float speedCalc = Mathf.Abs(transform.forward.y*2);
 		if(displayInt > 6){
 			displayInt = 6;
 		}
@@ -127,9 +127,9 @@ public class Player : MonoBehaviour {
 		// Velocity is overwritten every physics step, so any other force on the rigidbody only
 		// lasts one step.
 		if(finished){
-			GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+			GetComponent<Rigidbody>().velocity = Vector3.zero;
 		}else{
-			GetComponent<Rigidbody>().velocity = transform.forward * (ForwardSpeed + 0);
+			GetComponent<Rigidbody>().velocity = transform.forward * ForwardSpeed;
 		}
 		if(!onParachute){//降落伞
 			float pitch = (Input.GetAxis("Vertical")  / 2);//方向
@@ -205,8 +205,8 @@ public class Player : MonoBehaviour {
 			if(currentBaseState.nameHash == idleState) {
 				parachutePref.GetComponent<Renderer>().enabled =  true;
 				// The canopy grows by 0.1 per axis per step until its scale magnitude reaches 1.
-				if(parachuteScale.transform.localScale.magnitude < 1){
-					parachuteScale.transform.localScale += new Vector3(0.1f, 0.1f, 0.1f);
+				if(parachuteScale.localScale.magnitude < 1){
+					parachuteScale.localScale += new Vector3(0.1f, 0.1f, 0.1f);
 				}
 			} 
 			if(mutiplier >= 1 && mutiplier < 40){

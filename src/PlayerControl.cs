@@ -309,7 +309,7 @@ public class PlayerControl : MonoBehaviour {
         // fSpeed 30 and gSpeed -10 the body moves 30 forward and 10 down along its own axes.
         autoControl = transform.forward * fSpeed + transform.up * gSpeed + trickVelocity * 10;
         rigidBody.velocity = autoControl;
-        camera.target.transform.localPosition = Vector3.Lerp(camera.target.transform.localPosition, new Vector3(0, -0.04f, 0.5f), Time.deltaTime);
+        camera.target.localPosition = Vector3.Lerp(camera.target.localPosition, new Vector3(0, -0.04f, 0.5f), Time.deltaTime);
         camAngle = Mathf.Abs(transform.forward.y * 2);
 
         float verticalDown = BaseGamePad.instance.JoyData[MultiPlayer].leftVector.y;
@@ -473,7 +473,7 @@ public class PlayerControl : MonoBehaviour {
 
         canLand = (angle < 40 && angleX > 170 && angleZ > 170); //check arrow to land
         landingLight.SetActive(canLand);
-        float pitchBase = (1 + camAngle);
+        float pitchBase = 1 + camAngle;
         thisSound.pitch = pitchBase;
         windSpeed.windSpeed = pitchBase + 1;
         soundFlapping.pitch = pitchBase * 0.01f;
@@ -504,7 +504,7 @@ public class PlayerControl : MonoBehaviour {
         }
         OnParachuteMode = true;
         parachuteBar.SetActive(true);
-        SLmotion.transform.parent.transform.parent.gameObject.SetActive(false);
+        SLmotion.transform.parent.parent.gameObject.SetActive(false);
         BarAnimation.transform.parent.gameObject.SetActive(false);
     }
 
@@ -573,17 +573,17 @@ public class PlayerControl : MonoBehaviour {
                 proximity.z = 0;
             }
         }
-        float points = Mathf.Max(new float[] { proximity.x, proximity.y, proximity.z });
+        float points = Mathf.Max(proximity.x, proximity.y, proximity.z);
         // The nearest terrain hit on any of the three rays drives the multiplier; 100 means
         // nothing was near.
-        float hitDistFloat = Mathf.Min(new float[] { hitDist.x, hitDist.y, hitDist.z });
+        float hitDistFloat = Mathf.Min(hitDist.x, hitDist.y, hitDist.z);
         
         //calculate multiplier if ray is ok
         if(infrontRay)
             countBuffer(hitDistFloat);
         
         //points to add at time
-        float increasePts = (points / 24);
+        float increasePts = points / 24;
 
         // Taken before the cap, so the sound pitch still follows the uncapped value.
         float pitchBonus = increasePts / 2; 
@@ -633,7 +633,7 @@ public class PlayerControl : MonoBehaviour {
             if (mutiplier >= 1)
             {
                 // The bonus is 500 times the multiplier squared; a multiplier of 3 adds 4500.
-                int addtional = (mutiplier * (500 * mutiplier));
+                int addtional = mutiplier * (500 * mutiplier);
                 bonusPt.ShowMultiplier(addtional);
                 setHP += addtional;
             }
@@ -776,7 +776,7 @@ public class PlayerControl : MonoBehaviour {
                 camera.target = null;                
                 parachuteBar.SetActive(false);
                 BarAnimation.transform.parent.gameObject.SetActive(false);
-                SLmotion.transform.parent.transform.parent.gameObject.SetActive(false);
+                SLmotion.transform.parent.parent.gameObject.SetActive(false);
                 Instantiate(Resources.Load("CameraSplash"));
                 objectiveOk.SendMessage("Failed", SendMessageOptions.DontRequireReceiver);
                 Destroy(this.gameObject);
@@ -899,7 +899,7 @@ public class PlayerControl : MonoBehaviour {
         camera.NewHeight = 2;
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
         parachuteBar.SetActive(false);
-        SLmotion.transform.parent.transform.parent.gameObject.SetActive(false);
+        SLmotion.transform.parent.parent.gameObject.SetActive(false);
         Animation para = parachute.GetComponent<Animation>(); //set idle animation at starts
         para["pouso"].speed = 1;
         para.Play("pouso");
@@ -932,7 +932,7 @@ public class PlayerControl : MonoBehaviour {
         ragDoll.GetComponent<Rigidbody>().velocity = autoControl * 6;
         parachuteBar.SetActive(false);
         BarAnimation.transform.parent.gameObject.SetActive(false);
-        SLmotion.transform.parent.transform.parent.gameObject.SetActive(false);
+        SLmotion.transform.parent.parent.gameObject.SetActive(false);
         ControlApp.instance.playerCrashed = true;
         BaseGamePad.instance.disableGamePad();
         objectiveOk.SendMessage("FailedNoCount", SendMessageOptions.DontRequireReceiver);

@@ -15,7 +15,7 @@ public class RingPlace : MonoBehaviour
     /// </summary>
     private IEnumerator Begin()
     {
-        iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
+        iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one, "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
         GameObject CameraTarget = GameObject.FindWithTag("CameraRing");
         yield return new WaitForSeconds(1f);
         if (CameraTarget)

@@ -152,7 +152,7 @@ public class ScriptPan : MonoBehaviour {
                 lerpValue = 0;
                 // Nearer targets slide faster: 5 units away gives speed 1, 1 unit gives 3.8
                 // (clamped); zero distance divides to infinity and clamps to 3.8.
-                lerpSpeed = (Mathf.Clamp(5 / Vector3.Distance(this.transform.position, nearestTransform.position), 0.01f, 3.8f));
+                lerpSpeed = Mathf.Clamp(5 / Vector3.Distance(this.transform.position, nearestTransform.position), 0.01f, 3.8f);
                 isSliding = true;
                 // Takes the last character of the target's name as a single digit; names must end
                 // in 0 to 9 or Parse throws.
@@ -175,7 +175,7 @@ public class ScriptPan : MonoBehaviour {
             }
             // The first move must exceed slideFriction; after that friction is off and every move
             // follows.
-            if ((!friction || Vector3.Distance(startDragPos, sameFrictionPos) > slideFriction) )
+            if (!friction || Vector3.Distance(startDragPos, sameFrictionPos) > slideFriction)
             {
                 // Inverted offset so the panel follows the finger direction, blended with the
                 // current position by slideSmoothness for lag.

@@ -37,7 +37,7 @@ public class SetMeAsTarget : MonoBehaviour
         GameDataStatic.activateTarget = false;
         if (nextTarget)
         {
-            nextTarget.gameObject.SendMessage("SetTargetCam", SendMessageOptions.DontRequireReceiver);
+            nextTarget.SendMessage("SetTargetCam", SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -47,7 +47,7 @@ public class ShowButton : MonoBehaviour
         while (true)
         {
             // PingPong over 1s makes alpha go 0 to 1 and back every 2 seconds.
-            float lerp = Mathf.PingPong(Time.time, 1) / 1;
+            float lerp = Mathf.PingPong(Time.time, 1);
             alpha = Mathf.Lerp(0.0f, 1.0f, lerp);
             sp.color = new Color(1f, 1f, 1f, alpha);
             // The sprite swaps each time alpha passes 0, at every even second.

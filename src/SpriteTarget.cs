@@ -65,7 +65,7 @@ public class SpriteTarget : MonoBehaviour
                     canSee = 2;
                     // Screen y is flipped because GUI coordinates start at the top; the 60px mark
                     // is centred on the target.
-                    GUI.DrawTexture(new Rect(targetPosition.x - 30, (-targetPosition.y) + Screen.height - 30, 60, 60), aimTetxure);
+                    GUI.DrawTexture(new Rect(targetPosition.x - 30, -targetPosition.y + Screen.height - 30, 60, 60), aimTetxure);
                 }
                 else
                 {

@@ -66,7 +66,7 @@ public class SpriteTargetGamePad : MonoBehaviour
                 {
                     canSee = 2;
                     // GUI y runs top-down, so the screen y is flipped to centre the 60px mark.
-                    GUI.DrawTexture(new Rect(targetPosition.x - 30, (-targetPosition.y) + Screen.height - 30, 60, 60), aimTetxure);
+                    GUI.DrawTexture(new Rect(targetPosition.x - 30, -targetPosition.y + Screen.height - 30, 60, 60), aimTetxure);
                 }
                 else
                 {

@@ -33,14 +33,11 @@ public class TribalAnimation : MonoBehaviour
 
         while (i > 0.123f)
         {
-
-            {
-                i -= Time.deltaTime * rate;
-                // Each access to .material uses this renderer's own material instance, so other
-                // objects sharing it are not affected.
-                gameObject.GetComponent<Renderer>().material.SetFloat("_Cutoff", i);
-                yield return 0;
-            }
+            i -= Time.deltaTime * rate;
+            // Each access to .material uses this renderer's own material instance, so other
+            // objects sharing it are not affected.
+            gameObject.GetComponent<Renderer>().material.SetFloat("_Cutoff", i);
+            yield return 0;
         }
     }
     IEnumerator RadialProgressReturn(float time)
@@ -50,12 +47,9 @@ public class TribalAnimation : MonoBehaviour
 
         while (i < 1)
         {
-
-            {
-                i += Time.deltaTime * rate;
-                gameObject.GetComponent<Renderer>().material.SetFloat("_Cutoff", i);
-                yield return 0;
-            }
+            i += Time.deltaTime * rate;
+            gameObject.GetComponent<Renderer>().material.SetFloat("_Cutoff", i);
+            yield return 0;
         }
     }
 }

@@ -14,7 +14,7 @@ public class windWing : MonoBehaviour
   {
     // The sway is offset so it swings mostly around zero. With WindValue 3, it runs from -1.2 up
     // to 1.8 and back.
-    float wind = (WindValue / 2.5f * (-1.0f)) + Mathf.PingPong(Time.time * windSpeed, WindValue);
+    float wind = -WindValue / 2.5f + Mathf.PingPong(Time.time * windSpeed, WindValue);
     BoneWingArmR.localPosition = new Vector3(wind, BoneWingArmR.localPosition.y, BoneWingArmR.localPosition.z);
     BoneWingArmL.localPosition = new Vector3(wind, BoneWingArmL.localPosition.y, BoneWingArmL.localPosition.z);
     // The wing-leg bone sits at the midpoint of both legs, pushed sideways along its own right
